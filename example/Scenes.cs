@@ -45,7 +45,56 @@ public static class Scenes
         ui._levelCompletePannelFinishScreen = Ui("FinishScreen", completePage.transform);
         ui._swipeInages = new[] { new Sprite("steer off"), new Sprite("steer on"), new Sprite("buttons off"), new Sprite("buttons on") };
 
+        // The job page: the board that JobStatus fills and the mission menu.
+        // The job page, the board that JobStatus fills and the mission menu come before PlayManager, so
+        // that the menu's scripts start before PlayManager closes the page.
+        var jobPanel = Ui("JobPanel", canvas);
+        var jobPage = Ui("JobPage", jobPanel.transform);
+        var cityName = Label("CityName", jobPage.transform);
+        var board = new Text[7][];
+        string[] columns = { "Company", "Name", "Type", "TypeName", "Dest", "Time", "Cost" };
+        for (int col = 0; col < columns.Length; col++)
+        {
+            board[col] = new Text[MissionsPerCity];
+            for (int i = 0; i < MissionsPerCity; i++) board[col][i] = Label("Job" + (i + 1) + " " + columns[col], jobPage.transform);
+        }
+        var trailerImages = new Image[MissionsPerCity];
+        for (int i = 0; i < MissionsPerCity; i++) trailerImages[i] = Ui("Job" + (i + 1) + " Trailer", jobPage.transform).GetComponent<Image>();
+
+        var menu = Ui("MissionMenu", jobPage.transform);
+        ui._lvlSelectPropmt = menu;
+        Label("Destination", menu.transform, "Destination");
+        Label("Product", menu.transform, "Product");
+        Label("Distance", menu.transform, "distance");
+        Label("Time", menu.transform, "timetex");
+        var lockSprite = new Sprite("lock");
+        var unlockSprite = new Sprite("unlock");
+        for (int i = 0; i < MissionsPerCity; i++)
+        {
+            var button = Btn("Mission " + (i + 1), menu.transform);
+            var mb = button.gameObject.AddComponent<MissionButtonScript>();
+            var label = Ui("Label", button.transform);
+            mb._shipmentTitles = Label("Title", label.transform);
+            mb._costs = Label("Cost", mb._shipmentTitles.transform);
+            mb.SelectImage = Ui("Selected", button.transform).GetComponent<Image>();
+            mb.LockImage = Ui("LockIcon", button.transform).GetComponent<Image>();
+            Ui("Lock", button.transform);
+            mb.Lock = lockSprite;
+            mb.UnLock = unlockSprite;
+            mb._missionIndex = i;
+            mb.missionkey = Keys[0, i];
+        }
+        var accept = Btn("Accept", menu.transform);
+        accept.gameObject.AddComponent<NewAcceptButtonScript>().ThisButton = accept;
+
         var pm = Obj("PlayManager").AddComponent<PlayManager>();
+        pm.JobPanel = jobPanel;
+        pm.CityNameText = cityName;
+        pm.CourierCompany = board[0]; pm.CourierName = board[1]; pm.CourierType = board[2]; pm.TypeName = board[3];
+        pm.CourierDest = board[4]; pm.CourierTime = board[5]; pm.CostText = board[6];
+        pm.TrailerImage = trailerImages;
+        pm.TrailerSprite = new[] { new Sprite("trailer 0"), new Sprite("trailer 1"), new Sprite("trailer 2") };
+        pm.CurCityName = CityNames;
         pm.CompletePanel = complete;
         Wire(pm, completePage.transform, "MissionRoadText", "TravelPassangerText");
 
@@ -118,51 +167,6 @@ public static class Scenes
         offerCounts.RealTime = Label("RealTime", offerCounts.transform);
         offerCounts.GameCountDown = Label("GameCountDown", offerCounts.transform);
         offerCounts.offerTimeLeftText = Label("OfferTimeLeft", offer.transform);
-
-        // The job page: the board that JobStatus fills and the mission menu.
-        var jobPanel = Ui("JobPanel", canvas);
-        pm.JobPanel = jobPanel;
-        var jobPage = Ui("JobPage", jobPanel.transform);
-        pm.CityNameText = Label("CityName", jobPage.transform);
-        var board = new Text[7][];
-        string[] columns = { "Company", "Name", "Type", "TypeName", "Dest", "Time", "Cost" };
-        for (int col = 0; col < columns.Length; col++)
-        {
-            board[col] = new Text[MissionsPerCity];
-            for (int i = 0; i < MissionsPerCity; i++) board[col][i] = Label("Job" + (i + 1) + " " + columns[col], jobPage.transform);
-        }
-        pm.CourierCompany = board[0]; pm.CourierName = board[1]; pm.CourierType = board[2]; pm.TypeName = board[3];
-        pm.CourierDest = board[4]; pm.CourierTime = board[5]; pm.CostText = board[6];
-        pm.TrailerImage = new Image[MissionsPerCity];
-        for (int i = 0; i < MissionsPerCity; i++) pm.TrailerImage[i] = Ui("Job" + (i + 1) + " Trailer", jobPage.transform).GetComponent<Image>();
-        pm.TrailerSprite = new[] { new Sprite("trailer 0"), new Sprite("trailer 1"), new Sprite("trailer 2") };
-        pm.CurCityName = CityNames;
-
-        var menu = Ui("MissionMenu", jobPage.transform);
-        ui._lvlSelectPropmt = menu;
-        Label("Destination", menu.transform, "Destination");
-        Label("Product", menu.transform, "Product");
-        Label("Distance", menu.transform, "distance");
-        Label("Time", menu.transform, "timetex");
-        var lockSprite = new Sprite("lock");
-        var unlockSprite = new Sprite("unlock");
-        for (int i = 0; i < MissionsPerCity; i++)
-        {
-            var button = Btn("Mission " + (i + 1), menu.transform);
-            var mb = button.gameObject.AddComponent<MissionButtonScript>();
-            var label = Ui("Label", button.transform);
-            mb._shipmentTitles = Label("Title", label.transform);
-            mb._costs = Label("Cost", mb._shipmentTitles.transform);
-            mb.SelectImage = Ui("Selected", button.transform).GetComponent<Image>();
-            mb.LockImage = Ui("LockIcon", button.transform).GetComponent<Image>();
-            Ui("Lock", button.transform);
-            mb.Lock = lockSprite;
-            mb.UnLock = unlockSprite;
-            mb._missionIndex = i;
-            mb.missionkey = Keys[0, i];
-        }
-        var accept = Btn("Accept", menu.transform);
-        accept.gameObject.AddComponent<NewAcceptButtonScript>().ThisButton = accept;
 
         // UIAnimation's page groups
         var anim = Obj("UIAnimation").AddComponent<UIAnimation>();
