@@ -34,9 +34,8 @@ public class NewDropPoint : MonoBehaviour
     {
         
         PlayManager.instance.MissionUiTrigger();
-        // This uses the local mission index without the city × 6 offset applied at accept time, so
-        // for cities other than 0 it points to a different slot than MissionNum.
-        PlayManager.instance.Mission[NewGameManager.instance._currMissionIndex].SetActive(false);
+        // MissionNum is the slot that AcceptClickButton turned on, with its city × 6 offset.
+        PlayManager.instance.Mission[PlayManager.instance.MissionNum].SetActive(false);
         
         timeBonus = _uimng.CalculateTimeBonus();
         trafficPenalty = _uimng.trafficViolationPenalty();
@@ -114,13 +113,13 @@ public class NewDropPoint : MonoBehaviour
         
     }
     /// <summary>
-    /// XP is always read from city 0's mission list, whatever the current city is.
+    /// XP is read from the current city's mission list.
     /// </summary>
     public void EarnedXpPoints()
     {
         // The XP earned is reduced by the fraction PlayManager.xp. For example, 200 XP with xp =
         // 0.25 gives 200 − 50 = 150.
-        float earnedXP = _gmngInst._gmMissionsLevels[0]._missions[_gmngInst._currMissionIndex]._expPoints;
+        float earnedXP = _gmngInst._gmMissionsLevels[_gmngInst._currentCityNo]._missions[_gmngInst._currMissionIndex]._expPoints;
         float reduceXP = ReducedXpPoints(earnedXP);
         float finalXpEarned = earnedXP - reduceXP;
        

@@ -135,8 +135,7 @@ public class NewUIManager : MonoBehaviour {
 	/// 4:10 finish, 300 - 250 gives 50. A late finish gives a negative bonus.
 	/// </summary>
 	public float CalculateTimeBonus(){
-		// Always reads city 0, unlike the mission list, which uses _currentCityNo.
-		float timeLimit=_gmInstance._gmMissionsLevels[0]._missions[_gmInstance._currMissionIndex]._timers;
+		float timeLimit=_gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[_gmInstance._currMissionIndex]._timers;
 		var currCompletionTime=FindObjectOfType<TImerScript>();
 		float playerCompletionTimeTaken=((currCompletionTime.minutes)*60f)+currCompletionTime.seconds;
 		float timeBonus=Mathf.RoundToInt(timeLimit-playerCompletionTimeTaken);
@@ -159,7 +158,7 @@ public class NewUIManager : MonoBehaviour {
 	public float GoodsDamageCharges(){
 
 		float healthDown = PlayManager.instance.GoodsDamage;
-		float jobCash = _gmInstance._gmMissionsLevels[0]._missions[_gmInstance._currMissionIndex]._cashPoints;
+		float jobCash = _gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[_gmInstance._currMissionIndex]._cashPoints;
 		float damageCharges =jobCash*healthDown;
 
 		// A delivery with no damage counts toward "SecuredDrop". The first one only creates the
@@ -197,7 +196,7 @@ public class NewUIManager : MonoBehaviour {
 	}
 
 	public float JobMoneyBonus(){
-		float JobCash = _gmInstance._gmMissionsLevels[0]._missions[_gmInstance._currMissionIndex]._cashPoints;
+		float JobCash = _gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[_gmInstance._currMissionIndex]._cashPoints;
 		return JobCash;
 
 	}

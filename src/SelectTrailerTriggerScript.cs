@@ -33,9 +33,9 @@ public class SelectTrailerTriggerScript : MonoBehaviour
 				// PlayManager.PassangerNum.
 				while(PassCount < PassangerCount)
 				{
-					// Range(int, int) excludes its upper bound, so the last Passanger prefab is
-					// never picked and one prefab always gives an empty range.
-					PlayManager.instance.PassangerNum[PassCount] = Instantiate(Passanger[Random.Range(0, Passanger.Length - 1)], SpawnPoint[PassCount].transform.position, SpawnPoint[PassCount].transform.rotation); 
+					// Range(int, int) excludes its upper bound, so Length lets every Passanger
+					// prefab be picked.
+					PlayManager.instance.PassangerNum[PassCount] = Instantiate(Passanger[Random.Range(0, Passanger.Length)], SpawnPoint[PassCount].transform.position, SpawnPoint[PassCount].transform.rotation); 
 					PassCount++;
 				}
                 // Includes passengers spawned just above, since Instantiate makes them active
