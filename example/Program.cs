@@ -73,7 +73,7 @@ public static class Commands
         }
         catch (Exception e) when (!(e is OutOfMemoryException))
         {
-            Console.WriteLine("error: " + e.Message);
+            Console.WriteLine("error: " + (e is TargetInvocationException ? e.InnerException : e).Message);
         }
         finally
         {

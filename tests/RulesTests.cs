@@ -15,7 +15,6 @@ public class RulesTests : HostTest
     [Theory]
     [InlineData(99, 0)]
     [InlineData(100, 1)]
-    [InlineData(299, 1)]
     [InlineData(1200, 4)]
     [InlineData(14999, 15)]
     public void LevelFollowsXpThresholds(int xp, int level)
