@@ -191,8 +191,6 @@ namespace UnityEngine
             get { return parentT == null ? localRot : parentT.rotation * localRot; }
             set { localRot = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
         }
-        public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public void SetParent(Transform newParent)
         {
@@ -261,7 +259,6 @@ namespace UnityEngine
             return Host.StartCoroutine(this, (IEnumerator)Host.Call(this, methodName));
         }
         public void StopCoroutine(IEnumerator routine) { Host.StopCoroutine(this, routine); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void Invoke(string methodName, float time) { Host.Invoke(this, methodName, time); }
         public static void print(object message) { Debug.Log(message); }
     }

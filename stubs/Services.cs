@@ -122,8 +122,7 @@ namespace UnityEngine
         public float volume = 1f;
         public bool playOnAwake = true;
         public bool isPlaying;
-        public int timesPlayed;
-        public void Play() { isPlaying = true; timesPlayed++; }
+        public void Play() { isPlaying = true; }
     }
 
     /// <summary>Art is not part of the scripts: a sprite is a blank placeholder with a name.</summary>

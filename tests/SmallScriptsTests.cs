@@ -40,7 +40,7 @@ public class SmallScriptsTests : SceneTest
         Run("tick 0.1");
         var sign = Named("Sign").transform;
         var toCamera = Camera.main.transform.position - sign.position;
-        Assert.Equal(Heading(toCamera), Heading(sign.forward), 1);
+        Assert.Equal(Heading(toCamera), Heading(sign.rotation * Vector3.forward), 1);
     }
 
     [Fact]
