@@ -80,20 +80,15 @@ namespace UnityEngine
         [NonSerialized] internal string tagName = "Untagged";
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name)
-        {
-            objectName = name;
-            var t = new Transform();
-            t.gameObject = this;
-            components.Add(t);
-            Host.Register(this);
-        }
+        public GameObject(string name) : this(name, true) { }
+        /// <summary>Instantiate's copies are registered only once their whole hierarchy is built.</summary>
         internal GameObject(string name, bool register)
         {
             objectName = name;
             var t = new Transform();
             t.gameObject = this;
             components.Add(t);
+            if (register) Host.Register(this);
         }
 
         public Transform transform { get { return (Transform)components[0]; } }
