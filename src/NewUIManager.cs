@@ -137,7 +137,7 @@ public class NewUIManager : MonoBehaviour {
 	public float CalculateTimeBonus(){
 		float timeLimit=_gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[_gmInstance._currMissionIndex]._timers;
 		var currCompletionTime=FindObjectOfType<TImerScript>();
-		float playerCompletionTimeTaken=((currCompletionTime.minutes)*60f)+currCompletionTime.seconds;
+		float playerCompletionTimeTaken=currCompletionTime._thetimetaken;
 		float timeBonus=Mathf.RoundToInt(timeLimit-playerCompletionTimeTaken);
 		return  timeBonus;
 	}

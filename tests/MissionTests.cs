@@ -205,13 +205,15 @@ public class MissionTests : SceneTest
         Assert.Equal(1, Time.timeScale);
     }
 
-    [Fact]
-    public void DeliveryPaysTheJobOfTheCurrentCity()
+    [Theory]
+    [InlineData(0, 180)]
+    [InlineData(60, 120)]
+    public void DeliveryPaysTheJobOfTheCurrentCity(int drive, int timeBonus)
     {
         PlayerPrefs.SetInt("xpPoints", 250);
         AcceptJob(1, city: 2);
         var slot = PM.Mission[13];
-        Run("hit 20", "go DropPoint", "tick 4");
+        Run("hit 20", "tick " + drive, "go DropPoint", "tick 4");
         Assert.False(slot.activeSelf);
         var drop = NewDropPoint.instance;
         Assert.Equal(750, drop._jbInst._rewards);
@@ -219,7 +221,8 @@ public class MissionTests : SceneTest
         Assert.Equal(0, drop._traffcVic._rewards);
         Assert.Equal(225, drop._gdch._earnedRewards);
         Assert.Equal("$225", drop._gdch._thistext.text);
-        float total = drop._toytymBonus._earnedRewards + 200 + 750 - 225;
+        Assert.Equal(timeBonus, drop._toytymBonus._rewards);
+        float total = timeBonus + 200 + 750 - 225;
         Assert.Equal(total, drop._totalrvnInst._earnedRewards);
         Assert.Equal(200 + (int)total, PlayerPrefs.GetInt("MyMoney"));
         Assert.Equal(400, PlayerPrefs.GetInt("xpPoints"));
