@@ -41,8 +41,8 @@ public class MapSelection : MonoBehaviour
              }
         }
         // Maps saved index to city: 0 to 1, 1 to 3, 2 to 0, 3 to 2. Any other value selects no
-        // city. An unsaved key reads as 0.
-        int MapSelectedIns = PlayerPrefs.GetInt("MapSelected");
+        // city. An unsaved key reads as the default map, 2.
+        int MapSelectedIns = PlayerPrefs.GetInt("MapSelected", MapSelected);
 
         if (MapSelectedIns == 0)
         {

@@ -88,7 +88,7 @@ public class NewDropPoint : MonoBehaviour
         _dstb._earnedRewards = dstBonus;
         _dstb._startCounter = true;
         yield return new WaitForSeconds(0.32f);
-        _experInts._earnedRewards = 400;
+        _experInts._earnedRewards = _xpthisMission;
         _experInts._startCounter = true;
         yield return new WaitForSeconds(1.15f);
         _jbInst._earnedRewards = jbMnbonus;

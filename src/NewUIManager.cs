@@ -174,14 +174,14 @@ public class NewUIManager : MonoBehaviour {
 				int plSec=PlayerPrefs.GetInt("SecuredDrop");
 				plSec+=1;
 				PlayerPrefs.SetInt("SecuredDrop",plSec);
-				// Only the exact value 3 triggers the report, so later clean drops never retry it.
-				if(PlayerPrefs.GetInt("SecuredDrop")==3){
+				// From 3 on, each clean drop reports again until a report succeeds.
+				if(PlayerPrefs.GetInt("SecuredDrop")>=3){
 					if(!PlayerPrefs.HasKey("Secured")||PlayerPrefs.GetInt("Secured")==0){
-						// The flag is set inside the callback without checking success, and only
-						// when a user is signed in.
+						// The flag is set inside the callback only on success, and only when a
+						// user is signed in.
 						if(Social.localUser.authenticated){
 							Social.ReportProgress("ACHIEVEMENT_ID_PLACEHOLDER",100d,(bool success)=>{
-								PlayerPrefs.SetInt("Secured",1);
+								if(success) PlayerPrefs.SetInt("Secured",1);
 							});
 
 						}

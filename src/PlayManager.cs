@@ -597,8 +597,8 @@ public class PlayManager : MonoBehaviour
         }
         NewAcceptButtonScript.instance.ThisButton.interactable = false;
 
-        // On the first drop the counters only create their keys with 0. Later calls read the saved
-        // value plus one into dropCount. The second block overwrites the first result.
+        // On the first drop the counters only create their keys with 0. Later calls save the
+        // value plus one and keep it in dropCount. The second block overwrites the first result.
         if (!PlayerPrefs.HasKey("DropCount"))
         {
 
@@ -608,6 +608,7 @@ public class PlayManager : MonoBehaviour
         {
 
             dropCount = PlayerPrefs.GetInt("DropCount") + 1;
+            PlayerPrefs.SetInt("DropCount", dropCount);
         }
         if (!PlayerPrefs.HasKey("DropCountCity"))
         {
@@ -618,6 +619,7 @@ public class PlayManager : MonoBehaviour
         {
 
             dropCount = PlayerPrefs.GetInt("DropCountCity") + 1;
+            PlayerPrefs.SetInt("DropCountCity", dropCount);
         }
     }
 
@@ -1440,10 +1442,9 @@ public class PlayManager : MonoBehaviour
             }
             else
             {
-                // Below 250 units the distance is shown as metres at 4 units per metre, so 200
-                // units reads "50 m". The two scales do not join up: 249 units reads "62 m" and
-                // 250 units reads "1 km".
-                NewDistace = (int)DistanceFromPlayer / 4f;
+                // Below 250 units the distance is shown as metres at 4 metres per unit, the same
+                // scale as the km above, so 249 units reads "996 m" and 250 units reads "1 km".
+                NewDistace = (int)DistanceFromPlayer * 4f;
                 DistaceText.text = Mathf.Round(NewDistace).ToString() + " m";
             }
         }
@@ -1496,7 +1497,7 @@ public class PlayManager : MonoBehaviour
     {
         if (MissionActive)
         {
-            if (speed > 100)
+            if (speed > 100 && speed <= 110)
             {
                 if (!FinePanel.activeInHierarchy)
                 {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -135,9 +136,9 @@ public class RealTimeCounts : MonoBehaviour {
             PlayManager.instance.SpacialOfferButton.SetActive(true);
             anyOffersCurrently = true;
             offerStartTime = DateTime.Now;
-            // Stored in the current culture's DateTime text form; CheckForLastOffer parses it back
-            // the same way.
-            PlayerPrefs.SetString("OFFER_START", offerStartTime.ToString());
+            // Stored in the invariant culture's DateTime text form, so CheckForLastOffer parses it
+            // back the same way whatever the device's regional format is.
+            PlayerPrefs.SetString("OFFER_START", offerStartTime.ToString(CultureInfo.InvariantCulture));
             Debug.Log("Created a new offer at : " + offerStartTime);
             PlayerPrefs.SetInt("OFFER_AVAIL", 1);
             // Range(1, 7) on ints excludes 7, so the duration is 12, 24, 36, 48, 60 or 72 hours.
@@ -153,7 +154,7 @@ public class RealTimeCounts : MonoBehaviour {
         // Falls back to 0 hours when unset, which makes the offer expire immediately below.
         offerDurationHours = PlayerPrefs.GetInt("OFFER_DUR", 0);
         string lastOfferStart = PlayerPrefs.GetString("OFFER_START", string.Empty);
-        offerStartTime = Convert.ToDateTime(lastOfferStart);
+        offerStartTime = Convert.ToDateTime(lastOfferStart, CultureInfo.InvariantCulture);
 
         DateTime playerOfferTime = DateTime.Now;
         TimeSpan total = playerOfferTime.Subtract(offerStartTime);

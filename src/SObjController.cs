@@ -133,8 +133,7 @@ public class SObjController : MonoBehaviour
 
 
         }
-        // Objects named "Follow" pass this check without a TriggerNext, and then the next line
-        // throws.
+        // Objects named "Follow" pass this check without a TriggerNext; they count as a final stop.
         if (other.gameObject.name == "Follow" || other.gameObject.GetComponent<TriggerNext>())
         {
             if (target.GetComponent<TriggerNext>())
@@ -144,7 +143,7 @@ public class SObjController : MonoBehaviour
             }
             // A TriggerNext with Next chains to that waypoint. Without one, the object is parented
             // to the trigger and stops there.
-            if (other.GetComponent<TriggerNext>().Next != null || other.GetComponent<TriggerNext>().Next)
+            if (other.GetComponent<TriggerNext>() != null && other.GetComponent<TriggerNext>().Next)
             {
                 target = other.GetComponent<TriggerNext>().Next.transform;
 

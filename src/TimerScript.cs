@@ -54,8 +54,9 @@ public class TImerScript : MonoBehaviour
 			{
 				if (minutes > 0f)
 				{
-					// Refills to 60, not 59, so a minute boundary briefly shows ":60".
-					seconds = 60f;
+					// Adds 60 to the overshoot below zero, so no time is lost; a minute boundary
+					// briefly shows ":60" as the seconds round.
+					seconds += 60f;
 					minutes -= 1f;
 				}
 				else if (minutes == 0f)
@@ -76,15 +77,15 @@ public class TImerScript : MonoBehaviour
 		}
 
 		// Builds the zero-padded "mm : ss" text every frame, even when stopped.
-		if (minutes < 10 && seconds > 9)
+		if (minutes < 10 && seconds >= 9.5f)
 		{
 			timerText.text = ("0" + minutes.ToString() + " : " + seconds.ToString("f0"));
 		}
-		else if (minutes > 9 && seconds < 10)
+		else if (minutes > 9 && seconds < 9.5f)
 		{
 			timerText.text = (minutes.ToString() + " : " + "0" + seconds.ToString("f0"));
 		}
-		else if (minutes < 10 && seconds < 10)
+		else if (minutes < 10 && seconds < 9.5f)
 		{
 			timerText.text = ("0" + minutes.ToString() + " : " + "0" + seconds.ToString("f0"));
 		}

@@ -86,7 +86,7 @@ public class TriggerNext : MonoBehaviour
 		
 			if (!VisibleOptimize)
 			{
-			if (other.gameObject.GetComponent<SinglePlayer>())
+			if (other.gameObject.GetComponent<SinglePlayer>() && !Passanger.Contains(other.gameObject))
 			{
 				if (Sit)
 				{
@@ -121,7 +121,7 @@ public class TriggerNext : MonoBehaviour
 					}
 				}
 			}
-			if (other.gameObject.GetComponent<SObjController>())
+			if (other.gameObject.GetComponent<SObjController>() && !Passanger.Contains(other.gameObject))
 			{
 
 				if (StopDrop)

@@ -67,14 +67,14 @@ public class UIAnimation : MonoBehaviour {
 
 
 	/// <summary>
-	/// Runs every frame while Escape is held, so the open calls repeat each frame; the outer check
-	/// stops it once the exit panel is showing.
+	/// Runs once each time Escape goes down; the outer check stops it once the exit panel is
+	/// showing.
 	/// </summary>
 	void LateUpdate() 
 	{
 		if(!PlayManager.instance.ExitPanel.activeInHierarchy)
 		{
-			if(Input.GetKey (KeyCode.Escape)) 
+			if(Input.GetKeyDown (KeyCode.Escape)) 
 			{
 
 				// In PlayOne, Escape opens settings (which pauses) instead of the exit panel, and
@@ -96,17 +96,20 @@ public class UIAnimation : MonoBehaviour {
 					}
 					
 				}
-				// The fade panel and exit menu are shown in every scene, including Home, where
-				// neither branch above runs.
+				// The fade panel is shown in every scene, and the exit menu in every scene but
+				// PlayOne, including Home, where neither branch above runs.
 				FadeSettingPanel.gameObject.SetActive(true);	
 				FadeSettingPanel.DOPlayForward();
-				foreach (DOTweenAnimation DOTweenAnim in ExitMenu)
+				if(SceneManager.GetActiveScene().name != "PlayOne")
 				{
-					if(!DOTweenAnim.gameObject.activeInHierarchy)
+					foreach (DOTweenAnimation DOTweenAnim in ExitMenu)
 					{
-						DOTweenAnim.gameObject.SetActive(true);
+						if(!DOTweenAnim.gameObject.activeInHierarchy)
+						{
+							DOTweenAnim.gameObject.SetActive(true);
+						}
+						DOTweenAnim.DOPlayForward();
 					}
-					DOTweenAnim.DOPlayForward();
 				}
 
 				// hasOnComplete only reports whether a completion callback is set, so this check
@@ -258,17 +261,17 @@ public class UIAnimation : MonoBehaviour {
 
 			if(SceneManager.GetActiveScene().name == "garage")
 			{
-				DOTweenAnim.DOPlayForward();
+				DOTweenAnim.DOPlayBackwards();
 			}
 			
 			if(SceneManager.GetActiveScene().name == "Home")
 			{
-				DOTweenAnim.DOPlayForward();
+				DOTweenAnim.DOPlayBackwards();
 			}
 
 			if(SceneManager.GetActiveScene().name == "PlayOne")
 			{
-				DOTweenAnim.DOPlayForward();
+				DOTweenAnim.DOPlayBackwards();
 			}
 		}
 
@@ -357,10 +360,10 @@ public class UIAnimation : MonoBehaviour {
 	{
 		if(PlayManager.instance.InfoPanel.activeInHierarchy)
 		{
-			PlayManager.instance.InfoPanel.SetActive(true);
+			PlayManager.instance.InfoPanel.SetActive(false);
 		}else
 		{
-			PlayManager.instance.InfoPanel.SetActive(false);
+			PlayManager.instance.InfoPanel.SetActive(true);
 		}
 
 		InfoPanel.DOPlayForward();
@@ -438,9 +441,12 @@ public class UIAnimation : MonoBehaviour {
 
 		screenNum = 2;
 
-		// OnCompletePause toggles timeScale, so it relies on time running when settings opens; if
-		// the block above already set 0, this sets it back to 1.
-		OnCompletePause();
+		// OnCompletePause toggles timeScale, so it runs only while time is running; if the block
+		// above already set 0, the game stays paused.
+		if(Time.timeScale != 0)
+		{
+			OnCompletePause();
+		}
 	}
 
 	public void SettingsToGarage()
@@ -496,7 +502,7 @@ public class UIAnimation : MonoBehaviour {
 
 		if (FadePanel.hasOnComplete) 
 		{
-			FadePanel.gameObject.SetActive(false);
+			FadePanel.gameObject.SetActive(true);
 			
 		}
 
@@ -528,12 +534,12 @@ public class UIAnimation : MonoBehaviour {
 				
 		}
 
-		foreach(DOTweenAnimation DOTweenAnim in Store)
+		foreach(DOTweenAnimation DOTweenAnim in HomePage)
 		{
 			
 			DOTweenAnim.DOPlayForward();
 		}
-			
+		screenNum = 0;
 	}
 
 	public void CityMapToGarage()
@@ -579,11 +585,10 @@ public class UIAnimation : MonoBehaviour {
 			DOTweenAnim.DOPlayForward();
 		}
 
-		// Only the first job animation is checked, and a set callback hides the job panel straight
-		// after it is opened.
+		// Only the first job animation is checked; a set callback keeps the job panel open.
 		if(JobPage[0].hasOnComplete)
 		{
-			PlayManager.instance.JobPanel.SetActive(false);
+			PlayManager.instance.JobPanel.SetActive(true);
 				
 		}
 

@@ -113,6 +113,22 @@ public class MissionTests : SceneTest
     }
 
     [Fact]
+    public void PassengerStopsAtAFollowPointWithoutSeats()
+    {
+        AcceptJob(0);
+        var stop = new GameObject("Follow");
+        stop.transform.position = new Vector3(0, 0, 3000);
+        stop.AddComponent<Collider>().isTrigger = true;
+        var prefab = Object.FindObjectOfType<SelectTrailerTriggerScript>().Passanger[0];
+        var passenger = Object.Instantiate(prefab, stop.transform.position + Vector3.forward, Quaternion.identity).GetComponent<SObjController>();
+        passenger.target = stop.transform;
+        passenger.FollowOn = true;
+        Run("tick 0.1");
+        Assert.Equal(stop.transform, passenger.transform.parent);
+        Assert.False(passenger.FollowOn);
+    }
+
+    [Fact]
     public void TrailerModeLoadsTheJobsTrailer()
     {
         Run("call PlayManager.SceneTwo", "tick 1", "set PlayManager.CoachBusActive false", "go Depot 0", "tick 1",
@@ -141,7 +157,7 @@ public class MissionTests : SceneTest
         Assert.Equal(51.1f, PM.FuelSlider.value, 1);
         Truck.transform.position = drop + new Vector3(0, 0, 249.5f);
         Run("tick 0.1");
-        Assert.Equal("62 m", PM.DistaceText.text);
+        Assert.Equal("996 m", PM.DistaceText.text);
         Truck.transform.position = drop + new Vector3(0, 0, 250f);
         Run("tick 0.1");
         Assert.Equal("1 km", PM.DistaceText.text);
@@ -159,6 +175,7 @@ public class MissionTests : SceneTest
         Assert.False(PM.FinePanel.activeSelf);
         Run("set RCCCarControllerV2.speed 130", "tick 0.1", "set RCCCarControllerV2.speed 130", "tick 0.5");
         Assert.Equal(0, PlayerPrefs.GetInt("MyMoney"));
+        Assert.Equal("Regular speed limit = 80 KMPH\nTotal Fine = 500 $", PM.SpeedFineText.text);
     }
 
     [Fact]

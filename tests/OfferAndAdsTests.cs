@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -29,15 +30,35 @@ public class OfferAndAdsTests : SceneTest
     {
         PlayerPrefs.SetInt("OFFER_AVAIL", 1);
         PlayerPrefs.SetInt("OFFER_DUR", 24);
-        PlayerPrefs.SetString("OFFER_START", DateTime.Now.AddHours(-3).ToString());
+        PlayerPrefs.SetString("OFFER_START", DateTime.Now.AddHours(-3).ToString(CultureInfo.InvariantCulture));
         Run("call PlayManager.HomeCall", "tick 0.1");
         Assert.Equal(1, PlayerPrefs.GetInt("OFFER_AVAIL"));
         Assert.StartsWith("20:", PM.SpacialOfferTimer.text);
 
-        PlayerPrefs.SetString("OFFER_START", DateTime.Now.AddHours(-25).ToString());
+        PlayerPrefs.SetString("OFFER_START", DateTime.Now.AddHours(-25).ToString(CultureInfo.InvariantCulture));
         Run("call PlayManager.HomeCall", "tick 0.1");
         Assert.Equal(0, PlayerPrefs.GetInt("OFFER_AVAIL"));
         Assert.False(PM.SpacialOfferButton.activeSelf);
+    }
+
+    [Fact]
+    public void OfferOutlivesAChangeOfRegionalFormat()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+            Run("tick 0.1");
+            int hours = PlayerPrefs.GetInt("OFFER_DUR");
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            Run("call PlayManager.HomeCall", "tick 0.1");
+            Assert.Equal(1, PlayerPrefs.GetInt("OFFER_AVAIL"));
+            Assert.StartsWith((hours - 1).ToString("00") + ":59:", PM.SpacialOfferTimer.text);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

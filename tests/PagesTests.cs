@@ -26,6 +26,7 @@ public class PagesTests : SceneTest
     {
         Run("tick 0.5", "call UIAnimation.GarageToStore", "call UIAnimation.StoreToGarage");
         Assert.Equal(0, Anim.screenNum);
+        Assert.Equal("backwards", Anim.Store[0].played);
         Assert.True(PM.HomeGarage.activeSelf);
         Assert.Equal("forward", Anim.HomePage[0].played);
         Run("call UIAnimation.GarageToSettings");
@@ -38,7 +39,8 @@ public class PagesTests : SceneTest
         Assert.Equal(0, Anim.screenNum);
         Assert.Equal("backwards", Anim.CityMap[0].played);
         Run("call UIAnimation.GarageToCityMap", "call UIAnimation.MapToGarage");
-        Assert.Equal("forward", Anim.Store[0].played);
+        Assert.Equal("forward", Anim.HomePage[0].played);
+        Assert.Equal(0, Anim.screenNum);
         Run("call UIAnimation.PageToHome");
         Assert.Equal("backwards", Anim.FadePanel.played);
         Assert.Equal("backwards", Anim.HomePage[0].played);
@@ -48,7 +50,11 @@ public class PagesTests : SceneTest
     public void JobAndCompletePagesGoBackToTheGame()
     {
         PlayerPrefs.SetInt("ControlsSet", 1);
-        Run("call PlayManager.SceneTwo", "tick 0.5", "call UIAnimation.GameToJobPage", "call UIAnimation.JobPageToGame");
+        Run("call PlayManager.SceneTwo", "tick 0.5");
+        Anim.JobPage[0].hasOnComplete = true;
+        Run("call UIAnimation.GameToJobPage");
+        Assert.True(PM.JobPanel.activeSelf);
+        Run("call UIAnimation.JobPageToGame");
         Assert.False(PM.JobPanel.activeSelf);
         Assert.True(PM.PlayPanel.activeSelf && PM.MinMapObj.activeSelf && PM.SteeringGet);
         Run("call UIAnimation.CompleteJob", "call UIAnimation.CompleteToGame");
@@ -62,6 +68,9 @@ public class PagesTests : SceneTest
     {
         Run("tick 0.5", "call UIAnimation.InfoActive");
         Assert.Equal("forward", Anim.InfoPanel.played);
+        Assert.True(PM.InfoPanel.activeSelf);
+        Run("call UIAnimation.InfoActive");
+        Assert.False(PM.InfoPanel.activeSelf);
         Run("call UIAnimation.ExitOnButton");
         Assert.True(PM.ExitPanel.activeSelf);
         Assert.True(Anim.FadeSettingPanel.gameObject.activeSelf);
@@ -78,9 +87,12 @@ public class PagesTests : SceneTest
         Assert.Equal("forward", Anim.ExitMenu[0].played);
         Assert.False(PM.SettingPanel.activeSelf);
 
-        Run("call PlayManager.SceneTwo", "tick 0.5", "key Escape");
+        Run("call PlayManager.SceneTwo", "tick 0.5");
+        Anim.SettingsPage[0].hasOnComplete = true;
+        Run("key Escape");
         Assert.True(PM.SettingPanel.activeSelf && PM.PausePanel.activeSelf);
         Assert.False(PM.ExitPanel.activeSelf);
+        Assert.Equal("none", Anim.ExitMenu[0].played);
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(2, Anim.screenNum);
     }
