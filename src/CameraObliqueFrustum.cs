@@ -9,8 +9,8 @@ public class CameraObliqueFrustum : MonoBehaviour
 	public bool DebugCheck;
 	public bool LateUpCall;
 	
-	public float horizOblValue = (float)5;
-	public float  vertOblValue = (float)5;
+	public float horizOblValue = 5f;
+	public float  vertOblValue = 5f;
 
     void Start()
 	{

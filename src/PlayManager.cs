@@ -716,11 +716,11 @@ public class PlayManager : MonoBehaviour
         }
         else if (UIAnimation.instance.screenNum == 4)
         {
-            UIAnimation.instance.GameToJobPage(); ;
+            UIAnimation.instance.GameToJobPage();
         }
         else if (UIAnimation.instance.screenNum == 5)
         {
-            UIAnimation.instance.CompleteJob(); ;
+            UIAnimation.instance.CompleteJob();
         }
         UIAnimation.instance.FadeSettingPanel.gameObject.SetActive(false);
         UIAnimation.instance.FadeSettingPanel.DOPlayBackwards();
@@ -1047,7 +1047,7 @@ public class PlayManager : MonoBehaviour
         GoodsDamageSlider.maxValue = 100;
         // The cargo slider's ceiling grows by 20 per truck index, so truck 0 gives 150 and truck 2
         // gives 190. The slider then starts full at that ceiling.
-        GoodsDamageSlider.maxValue = 150 + float.Parse((CurrentTruck * 20).ToString());
+        GoodsDamageSlider.maxValue = 150 + CurrentTruck * 20;
         GoodsDamageSlider.value = GoodsDamageSlider.maxValue;
         QualityPanel.SetActive(true);
         if (JobPanel.gameObject.activeInHierarchy)
@@ -1512,7 +1512,7 @@ public class PlayManager : MonoBehaviour
                         // fine survives a quit.
                         if (Gold >= CurruntFine)
                         {
-                            Gold -= int.Parse(CurruntFine.ToString());
+                            Gold -= (int)CurruntFine;
                         }
                         else
                         {
@@ -1544,7 +1544,7 @@ public class PlayManager : MonoBehaviour
                         CurruntFine = 500;
                         if (Gold >= CurruntFine)
                         {
-                            Gold -= int.Parse(CurruntFine.ToString());
+                            Gold -= (int)CurruntFine;
                         }
                         else
                         {

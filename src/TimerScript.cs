@@ -113,11 +113,11 @@ public class TImerScript : MonoBehaviour
 	/// </summary>
 	public void ConvertSecondsToMinutes(float _totalSeconds)
 	{
-		int seconds = (int)_totalSeconds;
+		int wholeSeconds = (int)_totalSeconds;
 
 		ms = ((int)(_totalSeconds * 1000)) % 1000;
-		this.seconds = (int)seconds % 60; 
-		this.minutes = (int)seconds / 60; 
+		seconds = wholeSeconds % 60; 
+		minutes = wholeSeconds / 60; 
 
 		// Starting a new countdown resets the elapsed time.
 		_thetimetaken = 0f;
