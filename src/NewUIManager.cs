@@ -293,7 +293,6 @@ public class NewUIManager : MonoBehaviour {
 	/// </summary>
 	public void ContinueLevelCOmplete(){
 		var destroyOldTruck=GameObject.FindGameObjectWithTag("loadedTruck");
-		var oldTruck=destroyOldTruck.transform;
 		_trafficInstance._rewards=0;
 		_trafficInstance._earnedRewards=0;
 		_goodsDamage._rewards=0;
@@ -356,9 +355,6 @@ public class NewUIManager : MonoBehaviour {
 	}
 
 	public void HomeScreen(){
-		int currentSelectedTruck=PlayerPrefs.GetInt("crTruck");
-
-
 	}
 
 
@@ -374,7 +370,6 @@ public class NewUIManager : MonoBehaviour {
 		// destroyed.
 		yield return  new WaitForSeconds(0.12f);
 		DestroyImmediate(_homscrTruck);
-		int currentSelectedTruck=PlayerPrefs.GetInt("crTruck");
 		RCCCarCamera _rccCrCam=FindObjectOfType<RCCCarCamera>();
 		var reference=GameObject.FindGameObjectWithTag("mainTruck").transform.parent;
 		var tr=reference.transform.parent;

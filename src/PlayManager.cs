@@ -1595,11 +1595,9 @@ public class PlayManager : MonoBehaviour
             {
                 int CityIndex = NewGameManager.instance._currentCityNo;
                 int MissionIndex = NewGameManager.instance._currMissionIndex;
-                string CarCompanyName = NewGameManager.instance._gmMissionsLevels[CityIndex]._missions[MissionIndex].CouriorCompany;
                 string Type = NewGameManager.instance._gmMissionsLevels[CityIndex]._missions[MissionIndex].CouriorType;
                 string InfoText;
                 string CarCity = NewGameManager.instance._gmMissionsLevels[CityIndex]._missions[MissionIndex].CouriorCity;
-                string Cost = NewGameManager.instance._gmMissionsLevels[CityIndex]._missions[MissionIndex]._cashPoints.ToString();
 
                 string Dis = NewGameManager.instance._gmMissionsLevels[CityIndex]._missions[MissionIndex].ShowDistance;
                 string Time = NewGameManager.instance._gmMissionsLevels[CityIndex]._missions[MissionIndex].ShowTime;

@@ -71,8 +71,6 @@ public class RealTimeCounts : MonoBehaviour {
         DateTime playerOfferTime = DateTime.Now;
         TimeSpan total = playerOfferTime.Subtract(offerStartTime);
 
-        int playerHours = total.Hours;
-
         // Whole elapsed hours against the duration: with 24 hours, the offer ends as soon as
         // 24:00:00 has passed.
         if ((int)total.TotalHours >= offerDurationHours) {
@@ -158,8 +156,6 @@ public class RealTimeCounts : MonoBehaviour {
 
         DateTime playerOfferTime = DateTime.Now;
         TimeSpan total = playerOfferTime.Subtract(offerStartTime);
-
-        int playerHours = total.Hours;
 
          if ((int)total.TotalHours >= offerDurationHours) {
             DestroyLastOffer();
