@@ -24,7 +24,7 @@ public class NewDropPoint : MonoBehaviour
     public Text _levelText;
     public Text _exPointsTextRty, _timetakentextminutes, _distancetakentext;
     public int _xpthisMission;
-    float timeBonus, trafficPenalty, goodsDamagePenalty, jbMnbonus,dstBonus;
+    float timeBonus, trafficPenalty, goodsDamagePenalty, jobMoneyBonus, distanceBonus;
     private void Awake()
     {
         instance = this;
@@ -40,8 +40,8 @@ public class NewDropPoint : MonoBehaviour
         timeBonus = _uimng.CalculateTimeBonus();
         trafficPenalty = _uimng.trafficViolationPenalty();
         goodsDamagePenalty = _uimng.GoodsDamageCharges();
-        jbMnbonus = _uimng.JobMoneyBonus();
-        dstBonus = _uimng.TDistanceBonus();
+        jobMoneyBonus = _uimng.JobMoneyBonus();
+        distanceBonus = _uimng.TDistanceBonus();
 
         _tmInst.startCounter = false;
         float FinalTime = _tmInst._thetimetaken;
@@ -75,8 +75,8 @@ public class NewDropPoint : MonoBehaviour
         timeBonus = _uimng.CalculateTimeBonus();
         trafficPenalty = _uimng.trafficViolationPenalty();
         goodsDamagePenalty = _uimng.GoodsDamageCharges();
-        jbMnbonus = _uimng.JobMoneyBonus();
-        dstBonus = _uimng.TDistanceBonus();
+        jobMoneyBonus = _uimng.JobMoneyBonus();
+        distanceBonus = _uimng.TDistanceBonus();
         EarnedXpPoints();
         XpPointsAndLevelUp();
         _exPointsTextRty.text = PlayerPrefs.GetInt("xpPoints").ToString();
@@ -85,13 +85,13 @@ public class NewDropPoint : MonoBehaviour
         _toytymBonus._earnedRewards = timeBonus;
         _toytymBonus._startCounter = true;
         yield return new WaitForSeconds(0.32f);
-        _dstb._earnedRewards = dstBonus;
+        _dstb._earnedRewards = distanceBonus;
         _dstb._startCounter = true;
         yield return new WaitForSeconds(0.32f);
         _experInts._earnedRewards = _xpthisMission;
         _experInts._startCounter = true;
         yield return new WaitForSeconds(1.15f);
-        _jbInst._earnedRewards = jbMnbonus;
+        _jbInst._earnedRewards = jobMoneyBonus;
         _jbInst._startCounter = true;
         yield return new WaitForSeconds(0.32f);
         PlayManager.instance.GetDamageFine();

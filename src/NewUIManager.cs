@@ -100,19 +100,19 @@ public class NewUIManager : MonoBehaviour {
 		startPoint.SetActive(false);
 		var dropPoints=startPoint.transform.GetChild(0).gameObject;
 		dropPoints.SetActive(false);
-		int num=0;
+		int missionIndex=0;
 
 		// Needs at least five missions in the current city and at least nine children under the
 		// prompt, or indexing throws.
 		for(int i=4;i<=8;i++){
 
-			_lvlSelectPropmt.transform.GetChild(i).transform.GetChild(0).transform.GetChild(0).transform.gameObject.GetComponent<Text>().text=_gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[num]._shipMentTitle;
-			_lvlSelectPropmt.transform.GetChild(i).transform.GetChild(0).transform.GetChild(0).transform.GetChild(0).gameObject.GetComponent<Text>().text=_gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[num]._cashPoints.ToString();
+			_lvlSelectPropmt.transform.GetChild(i).transform.GetChild(0).transform.GetChild(0).transform.gameObject.GetComponent<Text>().text=_gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[missionIndex]._shipMentTitle;
+			_lvlSelectPropmt.transform.GetChild(i).transform.GetChild(0).transform.GetChild(0).transform.GetChild(0).gameObject.GetComponent<Text>().text=_gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[missionIndex]._cashPoints.ToString();
 
-			_lvlSelectPropmt.transform.GetChild(i).GetComponent<MissionButtonScript>().missionkey=_gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[num]._keyIndex;
+			_lvlSelectPropmt.transform.GetChild(i).GetComponent<MissionButtonScript>().missionkey=_gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[missionIndex]._keyIndex;
 			_lvlSelectPropmt.transform.GetChild(i).GetComponent<MissionButtonScript>().LockUnlockMission();
 
-			num+=1;
+			missionIndex+=1;
 
 
 		}
@@ -136,8 +136,8 @@ public class NewUIManager : MonoBehaviour {
 	/// </summary>
 	public float CalculateTimeBonus(){
 		float timeLimit=_gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[_gmInstance._currMissionIndex]._timers;
-		var currCompletionTime=FindObjectOfType<TImerScript>();
-		float playerCompletionTimeTaken=currCompletionTime._thetimetaken;
+		var timer=FindObjectOfType<TImerScript>();
+		float playerCompletionTimeTaken=timer._thetimetaken;
 		float timeBonus=Mathf.RoundToInt(timeLimit-playerCompletionTimeTaken);
 		return  timeBonus;
 	}
@@ -171,9 +171,9 @@ public class NewUIManager : MonoBehaviour {
 
 			}
 			else{
-				int plSec=PlayerPrefs.GetInt("SecuredDrop");
-				plSec+=1;
-				PlayerPrefs.SetInt("SecuredDrop",plSec);
+				int securedDrops=PlayerPrefs.GetInt("SecuredDrop");
+				securedDrops+=1;
+				PlayerPrefs.SetInt("SecuredDrop",securedDrops);
 				// From 3 on, each clean drop reports again until a report succeeds.
 				if(PlayerPrefs.GetInt("SecuredDrop")>=3){
 					if(!PlayerPrefs.HasKey("Secured")||PlayerPrefs.GetInt("Secured")==0){
@@ -313,14 +313,14 @@ public class NewUIManager : MonoBehaviour {
 
 		// The camera follows the grandparent of the "mainTruck" object, which is its customiser
 		// base.
-		var destoryCustomiser=GameObject.FindGameObjectWithTag("mainTruck").transform.parent;
-		var customiserBase=destoryCustomiser.transform.parent;
-		GameObject customise =customiserBase.gameObject;
+		var customiser=GameObject.FindGameObjectWithTag("mainTruck").transform.parent;
+		var customiserBase=customiser.transform.parent;
+		GameObject truck =customiserBase.gameObject;
 
 		_currentMissionTriggerPoint.SetActive(true);
 
 		RCCCarCamera carCam=FindObjectOfType<RCCCarCamera>();
-		carCam.playerCar=customise.transform;
+		carCam.playerCar=truck.transform;
 
 		StartCoroutine(ContinueButtonLevelCOmpleteRoutine());
 
@@ -335,9 +335,9 @@ public class NewUIManager : MonoBehaviour {
 
 		_tymBonusInstance._rewards=0;
 		_tymBonusInstance._earnedRewards=0;
-		NewDropPoint _nwdrpInst=FindObjectOfType<NewDropPoint>();
+		NewDropPoint dropPoint=FindObjectOfType<NewDropPoint>();
 		// Throws if no NewDropPoint exists in the scene.
-		DestroyImmediate(_nwdrpInst.gameObject);
+		DestroyImmediate(dropPoint.gameObject);
 
 		yield return  new WaitForSeconds(1.4f);
 		_loadingPannel.SetActive(false);
@@ -370,15 +370,14 @@ public class NewUIManager : MonoBehaviour {
 		// destroyed.
 		yield return  new WaitForSeconds(0.12f);
 		DestroyImmediate(_homscrTruck);
-		RCCCarCamera _rccCrCam=FindObjectOfType<RCCCarCamera>();
-		var reference=GameObject.FindGameObjectWithTag("mainTruck").transform.parent;
-		var tr=reference.transform.parent;
+		RCCCarCamera carCam=FindObjectOfType<RCCCarCamera>();
+		var customiser=GameObject.FindGameObjectWithTag("mainTruck").transform.parent;
+		var customiserBase=customiser.transform.parent;
 
 
 
-		// This local shadows the _currTruck field, which stays unchanged.
-		GameObject _currTruck=tr.gameObject;
-		_rccCrCam.playerCar=_currTruck.transform;
+		GameObject truck=customiserBase.gameObject;
+		carCam.playerCar=truck.transform;
 
 		_loadingPannel.SetActive(false);
 

@@ -1471,14 +1471,14 @@ public class PlayManager : MonoBehaviour
 
     public void GetDamageFine()
     {
-        float muliplay_amount = NewGameManager.instance._gmMissionsLevels[NewGameManager.instance._currentCityNo]._missions[NewGameManager.instance._currMissionIndex]._cashPoints;
+        float jobCash = NewGameManager.instance._gmMissionsLevels[NewGameManager.instance._currentCityNo]._missions[NewGameManager.instance._currMissionIndex]._cashPoints;
         // The fine scales the mission payout by the slider's remaining value as a percentage, then
         // subtracts the full payout. With a payout of 500, a slider at 100 gives 0, a slider at 80
         // gives -100, and a slider at 150 gives +250. The slider's maximum can be above 100 (see
         // AcceptMission), so a fully intact load can give a positive result.
-        float Muli = (GoodsDamageSlider.value * muliplay_amount) / 100;
-        Muli -= muliplay_amount;
-        GoodsDamage = Muli;
+        float fine = (GoodsDamageSlider.value * jobCash) / 100;
+        fine -= jobCash;
+        GoodsDamage = fine;
         // Only an exact zero counts as an undamaged delivery for the "Cautious5" counter. The
         // first qualifying delivery only creates the key with value 0; later ones add 1.
         if (GoodsDamage == 0)
@@ -1599,11 +1599,11 @@ public class PlayManager : MonoBehaviour
                 string InfoText;
                 string CarCity = NewGameManager.instance._gmMissionsLevels[CityIndex]._missions[MissionIndex].CouriorCity;
 
-                string Dis = NewGameManager.instance._gmMissionsLevels[CityIndex]._missions[MissionIndex].ShowDistance;
-                string Time = NewGameManager.instance._gmMissionsLevels[CityIndex]._missions[MissionIndex].ShowTime;
+                string ShowDistance = NewGameManager.instance._gmMissionsLevels[CityIndex]._missions[MissionIndex].ShowDistance;
+                string ShowTime = NewGameManager.instance._gmMissionsLevels[CityIndex]._missions[MissionIndex].ShowTime;
                 string City = NewGameManager.instance._gmMissionsLevels[CityIndex]._missions[MissionIndex].CityName;
 
-                InfoText = "Distance = " + Dis + "\n" + "Time = " + Time + "\n" + Type;
+                InfoText = "Distance = " + ShowDistance + "\n" + "Time = " + ShowTime + "\n" + Type;
                 InfoTitleText.text = City + "-" + CarCity;
                 GoodsInfoText.text = InfoText;
             }
@@ -1803,12 +1803,12 @@ public class PlayManager : MonoBehaviour
 
         // The old player object is captured before PlayerUpdate re-finds it, so the selected truck
         // is moved to where the previous one stood.
-        var playerpos = playerIns;
+        var oldPlayer = playerIns;
         PlayerUpdate();
 
         PlayerHolt();
-        playerTruck[CurrentTruck].transform.position = playerpos.transform.position;
-        playerTruck[CurrentTruck].transform.rotation = playerpos.transform.rotation;
+        playerTruck[CurrentTruck].transform.position = oldPlayer.transform.position;
+        playerTruck[CurrentTruck].transform.rotation = oldPlayer.transform.rotation;
         if (TutorialOn == 1)
         {
             TutorialSetting(4);
@@ -1824,10 +1824,10 @@ public class PlayManager : MonoBehaviour
 
     public void TrailerUnload()
     {
-        var playerpos = playerIns;
+        var oldPlayer = playerIns;
         PlayerUpdate();
-        playerTruck[CurrentTruck].transform.position = playerpos.transform.position;
-        playerTruck[CurrentTruck].transform.rotation = playerpos.transform.rotation;
+        playerTruck[CurrentTruck].transform.position = oldPlayer.transform.position;
+        playerTruck[CurrentTruck].transform.rotation = oldPlayer.transform.rotation;
         // The trailer is indexed by city number, so PlayerTrailer needs one entry per city.
         PlayerTrailer[NewGameManager.instance._currentCityNo].SetActive(false);
     }
