@@ -547,16 +547,6 @@ public class PlayManager : MonoBehaviour
 
     public void MissionContinue()
     {
-        // RoadCount only counts the selected mission buttons. Nothing below reads it.
-        int RoadCount = 0;
-        MissionButtonScript[] missionButtons = FindObjectsOfType<MissionButtonScript>();
-        foreach (MissionButtonScript mbs in missionButtons)
-        {
-            if (mbs.SelectImage.enabled)
-            {
-                RoadCount += 1;
-            }
-        }
         UIAnimation.instance.CompleteToGame();
 
         QualityPanel.SetActive(false);
@@ -747,24 +737,24 @@ public class PlayManager : MonoBehaviour
         // Only indices 0–3 get a key name here. Nothing in this loop writes anything.
         for (int i = 0; i < TruckPrice.Length; i++)
         {
-            string TS = string.Empty;
+            string TruckKey = string.Empty;
             if (i == 0)
             {
-                TS = "Truck0";
+                TruckKey = "Truck0";
             }
             else if (i == 1)
             {
-                TS = "Truck1";
+                TruckKey = "Truck1";
             }
             else if (i == 2)
             {
-                TS = "Truck2";
+                TruckKey = "Truck2";
             }
             else if (i == 3)
             {
-                TS = "Truck3";
+                TruckKey = "Truck3";
             }
-            if (!PlayerPrefs.HasKey(TS))
+            if (!PlayerPrefs.HasKey(TruckKey))
             {
             }
         }
@@ -887,34 +877,34 @@ public class PlayManager : MonoBehaviour
         {
             for (int i = 0; i < TruckPrice.Length; i++)
             {
-                string TS = "";
+                string TruckKey = "";
                 if (i == 0)
                 {
-                    TS = "Truck0";
+                    TruckKey = "Truck0";
                 }
                 else if (i == 1)
                 {
-                    TS = "Truck1";
+                    TruckKey = "Truck1";
                 }
                 else if (i == 2)
                 {
-                    TS = "Truck2";
+                    TruckKey = "Truck2";
                 }
                 else if (i == 3)
                 {
-                    TS = "Truck3";
+                    TruckKey = "Truck3";
                 }
                 else if (i == 4)
                 {
-                    TS = "Truck4";
+                    TruckKey = "Truck4";
                 }
-                if (!PlayerPrefs.HasKey(TS))
+                if (!PlayerPrefs.HasKey(TruckKey))
                 {
-                    PlayerPrefs.SetInt(TS, TruckPrice[i]);
+                    PlayerPrefs.SetInt(TruckKey, TruckPrice[i]);
                 }
                 else
                 {
-                    PlayerPrefs.SetInt(TS, TruckPrice[i]);
+                    PlayerPrefs.SetInt(TruckKey, TruckPrice[i]);
                 }
             }
         }
@@ -922,34 +912,34 @@ public class PlayManager : MonoBehaviour
         {
             for (int i = 0; i < TruckPrice.Length; i++)
             {
-                string TS = string.Empty;
+                string TruckKey = string.Empty;
                 if (i == 0)
                 {
-                    TS = "Truck0";
+                    TruckKey = "Truck0";
                 }
                 else if (i == 1)
                 {
-                    TS = "Truck1";
+                    TruckKey = "Truck1";
                 }
                 else if (i == 2)
                 {
-                    TS = "Truck2";
+                    TruckKey = "Truck2";
                 }
                 else if (i == 3)
                 {
-                    TS = "Truck3";
+                    TruckKey = "Truck3";
                 }
                 else if (i == 4)
                 {
-                    TS = "Truck4";
+                    TruckKey = "Truck4";
                 }
-                if (!PlayerPrefs.HasKey(TS))
+                if (!PlayerPrefs.HasKey(TruckKey))
                 {
-                    PlayerPrefs.SetInt(TS, TruckPrice[i]);
+                    PlayerPrefs.SetInt(TruckKey, TruckPrice[i]);
                 }
                 else
                 {
-                    TruckPrice[i] = PlayerPrefs.GetInt(TS);
+                    TruckPrice[i] = PlayerPrefs.GetInt(TruckKey);
                 }
             }
         }
@@ -2088,8 +2078,6 @@ public class PlayManager : MonoBehaviour
     public void JobStatus()
     {
         int CityIndex = NewGameManager.instance._currentCityNo;
-        int MissionIndex = NewGameManager.instance._currMissionIndex;
-        int TrailerNum = NewGameManager.instance._gmMissionsLevels[CityIndex]._missions[MissionIndex]._trailerIndex;
 
         // These loops read missions 0 to CourierCompany.Length-1 of the current city. Every Text
         // and Image array here must be at least that long, and so must the city's mission list.
